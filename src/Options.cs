@@ -1,0 +1,17 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class Options : MonoBehaviour
+{
+    [SerializeField] Slider volumeSlider;
+
+    /// <summary>
+    /// Loads the saved volume before subscribing, so setting the slider does not save it again.
+    /// </summary>
+    void OnEnable()
+    {
+        volumeSlider.value = SoundManager.instance.Load();
+        // Each change is saved and then applied.
+        volumeSlider.onValueChanged.AddListener(x => { SoundManager.instance.SaveVolume(volumeSlider.value); SoundManager.instance.ChangeVolume(volumeSlider.value); });
+    }
+}
