@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The player; its object is found by its tag, "Player".
+public class Player : MonoBehaviour
+{
+}
