@@ -49,17 +49,12 @@ namespace UnityEngine
             (target as GameObject ?? ((Component)target).gameObject).persistent = true;
         }
 
+        // The scripts destroy only components: just that one goes.
         public static void Destroy(Object target)
         {
-            if (target is Component component)
-            {
-                component.gameObject.components.Remove(component);
-                PlayerLoop.Kill(component);
-            }
-            else
-            {
-                PlayerLoop.Kill((GameObject)target);
-            }
+            var component = (Component)target;
+            component.gameObject.components.Remove(component);
+            PlayerLoop.Kill(component);
         }
     }
 

@@ -170,7 +170,6 @@ namespace UnityEngine.LowLevel
         internal static void Kill(GameObject gameObject)
         {
             gameObject.components.ToList().ForEach(Kill);
-            gameObject.transform.destroyed = true;
             gameObject.destroyed = true;
             objects.Remove(gameObject);
         }
