@@ -29,9 +29,9 @@ public class TrapTiles : Resettable
         {
             for (var y = destructibleTilemap.cellBounds.yMin; y < destructibleTilemap.cellBounds.yMax; y++)
             {
-                // The z cell coordinate is taken from the object's y position; tiles at other z
-                // layers are not recorded.
-                Vector3Int localPlace = new Vector3Int(x, y, (int)transform.position.y);
+                // Cells are local to the tilemap and its tiles lie on layer z 0, wherever the object
+                // stands; tiles at other z layers are not recorded.
+                Vector3Int localPlace = new Vector3Int(x, y, 0);
                 Vector3 place = destructibleTilemap.CellToWorld(localPlace);
                 if (destructibleTilemap.HasTile(localPlace))
                 {

@@ -67,7 +67,7 @@ public class LevelTests
     }
 
     [Fact]
-    public void RespawnResetsTheTilesAfterRespawnTimeOfGameTimeAndALeftLevelDoesNotAnswer()
+    public void RespawnResetsTheTilesAfterRespawnTimeOfGameTimeWhereverTheFloorStandsAndALeftLevelDoesNotAnswer()
     {
         Play(3);
         var floor = Find("Floor").GetComponent<Tilemap>();
@@ -75,6 +75,15 @@ public class LevelTests
         Assert.False(floor.HasTile(underFoot));
         Run("wait 10");
         Assert.True(floor.HasTile(underFoot));
+
+        var raised = new GameObject("Raised").AddComponent<Tilemap>();
+        raised.transform.position = new Vector3(40, 3, 0);
+        raised.SetTile(underFoot, new TileBase());
+        raised.gameObject.AddComponent<TrapTiles>();
+        Run("move 42.5 3.5", "move 5 5", "respawn");
+        Assert.False(raised.HasTile(underFoot));
+        Run("wait 61");
+        Assert.True(raised.HasTile(underFoot));
 
         Run("move 2.5 0.5", "click Back");
         ResetManager.ResetScene();
