@@ -20,6 +20,8 @@ public class EndLevel : MonoBehaviour
         {
             Debug.DrawRay(gameObject.transform.position, Vector3.down * rayLength, Color.red);
             GameManager.instance.WinLevel();
+            // Stops casting once won, so later physics steps before the next scene opens load nothing.
+            enabled = false;
             return;
         }
 
