@@ -10,6 +10,8 @@ public class Options : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
+        // The listener added when the panel was last shown goes first, so showing it again adds none.
+        volumeSlider.onValueChanged.RemoveAllListeners();
         volumeSlider.value = SoundManager.instance.Load();
         // Each change is saved and then applied.
         volumeSlider.onValueChanged.AddListener(x => { SoundManager.instance.SaveVolume(volumeSlider.value); SoundManager.instance.ChangeVolume(volumeSlider.value); });

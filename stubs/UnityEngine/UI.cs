@@ -19,6 +19,8 @@ namespace UnityEngine.Events
 
         public void AddListener(Action<T0> call) => calls += call;
 
+        public void RemoveAllListeners() => calls = _ => { };
+
         public void Invoke(T0 arg0) => calls(arg0);
     }
 }
