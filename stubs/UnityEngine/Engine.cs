@@ -15,7 +15,7 @@ namespace UnityEngine
         // Scaled by timeScale.
         public static float deltaTime { get; internal set; }
         public static float time { get; internal set; }
-        public static int frameCount { get; internal set; }
+        internal static int frameCount;
 
         internal static void Reset()
         {
