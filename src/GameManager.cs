@@ -74,7 +74,6 @@ public class GameManager : MonoBehaviour
     public void WinLevel()
     {
         int levelToBeLoaded = (currentLevel + 1);
-        var win = PlayerPrefs.HasKey("win");
 
         // Only forward progress inside the level range is saved; past the last level, the final
         // scene in build settings loads directly.

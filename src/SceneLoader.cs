@@ -25,7 +25,6 @@ public static class SceneLoader
             // one itself.
             GameObject loadingGameobject = new GameObject("Loading Game Object");
             loadingGameobject.AddComponent<LoadingMonoBehaviour>().StartCoroutine(AsyncLoad(sceneIndex));
-            AsyncLoad(sceneIndex);
             
 
         };

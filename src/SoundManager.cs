@@ -47,7 +47,6 @@ public class SoundManager : MonoBehaviour
         // Sets the global listener volume, so the saved value scales all audio, not only music.
         ChangeVolume(backgroundVolume);
 
-        backgroundMusic.playOnAwake = false;
         backgroundMusic.playOnAwake = true;
 
         SceneManager.sceneLoaded += OnSceneLoaded;
