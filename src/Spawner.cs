@@ -34,11 +34,11 @@ public class Spawner : MonoBehaviour
     {
         // Integer Range excludes the upper bound, so this is a valid index; an empty prefabs array
         // throws on the lookup below.
-        int prefabInt = Random.Range(0, prefabs.Length);
+        int prefabIndex = Random.Range(0, prefabs.Length);
         // Random x offset within plus or minus spawnBoundX of the spawner, at the same height.
         var pos = transform.position + new Vector3(Random.Range(-spawnBoundX, spawnBoundX), 0, 0);
 
-        objectPool.GetObject(prefabs[prefabInt]).transform.position = pos;
+        objectPool.GetObject(prefabs[prefabIndex]).transform.position = pos;
     }
 
     private void DrawSpawnBounds()
